@@ -25,10 +25,6 @@ namespace ComskipINIEditor
 		private List<Option> _listAddedOptions = new List<Option>();
 		private Dictionary<string, Option> _dictOptions = new Dictionary<string, Option>(StringComparer.OrdinalIgnoreCase);
 
-		public ComskipINIFile()
-		{
-		}
-
 		public bool LoadFile(string sFile)
 		{
 			if (!File.Exists(sFile))

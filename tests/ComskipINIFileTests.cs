@@ -57,10 +57,10 @@ namespace ComskipINIEditor.Tests
 			Assert.Equal(new string[] { "[Main Settings]", ";the detection methods", "detect_method=47\t;1=uniform frame, 2=logo", "" }, arrSavedLines[0..4]);
 			Assert.DoesNotContain(arrSavedLines, sLine => sLine.StartsWith("always_keep_first_seconds"));
 
-			// Loading again, as Reload does, drops the edits.
+			// Loading again, as Reload does, drops the edits: saved again, the file is as it was.
 			iniFile.LoadFile(sFile);
-			Assert.Equal("43", iniFile.GetOptionValue("detect_method"));
-			Assert.Equal("", iniFile.GetOptionValue("max_volume"));
+			iniFile.SaveFile(sSavedFile);
+			Assert.Equal(File.ReadAllLines(sFile), File.ReadAllLines(sSavedFile));
 		}
 
 		[Fact]
