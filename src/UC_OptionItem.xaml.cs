@@ -229,7 +229,7 @@ namespace ComskipINIEditor
 			}
 		}
 
-		private void TextBoxValue_Unknown_TextChanged(object sender, TextChangedEventArgs e)
+		private void TextBoxValue_Generic_TextChanged(object sender, TextChangedEventArgs e)
 		{
 			OnNewValueSetByUser(textBoxValue_Generic.Text);
 		}
