@@ -305,10 +305,8 @@ namespace ComskipINIEditor
 					{
 						// Options that are not set stay unset when defaults are applied.
 						if (string.IsNullOrEmpty(_sCurrentValue)) return;
-						{
-							OnNewValueSetByUser(_sDefaultValue);
-							SetValueVisual(_sDefaultValue);
-						}
+						OnNewValueSetByUser(_sDefaultValue);
+						SetValueVisual(_sDefaultValue);
 					}
 					break;
 			}
